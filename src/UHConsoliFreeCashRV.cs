@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UHConsoliFreeCashRV : MonoBehaviour
+{
+    public int sceneIndex;
+
+    void OnEnable()
+    {
+    }
+    void OnDisable()
+    {
+    }
+
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= rewardedVideoComplete;
+    }
+
+    public bool isFreeCash;
+
+    /// <summary>
+    /// Reset on each press; the completion handler pays only while this is false, so repeated
+    /// completion events after one press reward once.
+    /// </summary>
+    private bool rewarded;
+
+    // Use this for initialization
+    void Start()
+    {
+        if (LAPluginsInitialization.isPluginInitialized)
+        {
+            ConsoliAds.Instance.LoadRewarded(sceneIndex);
+        }
+        // Static event, removed only in OnDestroy, so a disabled button still receives
+        // completions.
+        ConsoliAds.onRewardedVideoAdCompletedEvent += rewardedVideoComplete;
+        GetComponent<Button>().onClick.AddListener(() =>
+        {
+            rewarded = false;
+            ConsoliAds.Instance.ShowRewardedVideo(sceneIndex);
+        });
+    }
+
+    void Awake()
+    {
+        GetComponent<Button>().onClick.RemoveAllListeners();
+        GetComponent<Button>().onClick.AddListener(() =>
+        {
+            rewarded = false;
+            ConsoliAds.Instance.ShowRewardedVideo(sceneIndex);
+        });
+    }
+
+    public void rewardedVideoComplete()
+    {
+        if (!rewarded)
+        {
+            // Free cash adds 100 coins; otherwise the completion revives through the scene's
+            // UHGameplayManager, if one exists.
+            if (isFreeCash)
+            {
+                UserStatsManger.coins += 100;
+            }
+            else
+            {
+                Debug.Log("is here");
+                UHGameplayManager gm = FindObjectOfType<UHGameplayManager>();
+                if (gm != null)
+                {
+                    gm.revive();
+                }
+                else
+                {
+                    Debug.Log("Nothing Found.");
+                }
+            }
+            rewarded = true;
+        }
+    }
+}
