@@ -56,6 +56,8 @@ public class HR_TriggerStuntEffects : MonoBehaviour
 
         _lookAtObject = false;
         LookAtPlayerCamera.gameObject.SetActive(_lookAtObject);
+        // Ready for the next pass.
+        _index = 0;
         // Restores normal time even if another system changed it meanwhile.
         Time.timeScale = 1;
     }

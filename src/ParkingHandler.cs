@@ -86,8 +86,8 @@ public class ParkingHandler : MonoBehaviour
             // Counts frames, assuming 60 per second: with delayInSeconds 3 the goal is 180 frames.
             count++;
             
-            // Slider gets (frames / delay) * 60, e.g. 90 frames with delay 3 gives 1800.
-            if (slider != null) slider.value = ((count /(float)delayInSeconds) * 60);
+            // Slider fills 0..1 over the hold, e.g. 90 frames with delay 3 gives 0.5.
+            if (slider != null) slider.value = (count / (float)(delayInSeconds * 60));
 
             // Once reached this runs every frame, so the listener is added again each frame until
             // parking disables this component.

@@ -34,9 +34,9 @@ public class RampTrigger : MonoBehaviour
 
     public void OnTriggerStay(Collider col)
     {
-        // Requires the car within 1 unit of the trigger centre; player being null blocks a second
-        // activation.
-        if (col.tag == "Player" && Vector3.Distance(transform.position, col.transform.position) < 1 && player == null && col.GetComponent<Rigidbody>() != null)
+        // Only on the listed levels; requires the car within 1 unit of the trigger centre; player
+        // being null blocks a second activation.
+        if (detectTrigger && col.tag == "Player" && Vector3.Distance(transform.position, col.transform.position) < 1 && player == null && col.GetComponent<Rigidbody>() != null)
         {
             activateRamp(col);
         }

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class UHConsoliBanner : MonoBehaviour
 {
+    public int sceneIndex;
+
     private void OnEnable()
     {
         // Invoke runs on scaled time, so with timeScale at 0 this never fires.
@@ -14,8 +16,9 @@ public class UHConsoliBanner : MonoBehaviour
         {
             return;
         }
-        if (UHCallbackHandler.consoliInitialized == true)
+        if (LAPluginsInitialization.isPluginInitialized == true)
         {
+            ConsoliAds.Instance.ShowBanner(sceneIndex);
         }
         else
         {

@@ -20,10 +20,10 @@ public class UHConsoliFreeCashRV : MonoBehaviour
     public bool isFreeCash;
 
     /// <summary>
-    /// Reset on each press; the completion handler pays only while this is false, so repeated
-    /// completion events after one press reward once.
+    /// Starts true and is reset on each press; the completion handler pays only while this is
+    /// false, so only a press of this button is paid, once.
     /// </summary>
-    private bool rewarded;
+    private bool rewarded = true;
 
     // Use this for initialization
     void Start()
@@ -35,11 +35,6 @@ public class UHConsoliFreeCashRV : MonoBehaviour
         // Static event, removed only in OnDestroy, so a disabled button still receives
         // completions.
         ConsoliAds.onRewardedVideoAdCompletedEvent += rewardedVideoComplete;
-        GetComponent<Button>().onClick.AddListener(() =>
-        {
-            rewarded = false;
-            ConsoliAds.Instance.ShowRewardedVideo(sceneIndex);
-        });
     }
 
     void Awake()

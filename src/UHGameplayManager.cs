@@ -172,9 +172,8 @@ public class UHGameplayManager : MonoBehaviour {
         {
             UserStatsManger.coins += 250;
 
-            // Compares elapsed times: totalTime minus bestTime is kept if larger than this run's
-            // elapsed time, so the stored value changes only when the left side exceeds the right.
-            if(UHLevelManager.instance.selectedLevel.totalTime - UHLevelManager.instance.selectedLevel.bestTime > UHLevelManager.instance.selectedLevel.totalTime - remainingSeconds)
+            // Keeps the shortest elapsed time (totalTime - remainingSeconds); 0 means none stored yet.
+            if(UHLevelManager.instance.selectedLevel.bestTime == 0 || UHLevelManager.instance.selectedLevel.bestTime > UHLevelManager.instance.selectedLevel.totalTime - remainingSeconds)
             {
                 UHLevelManager.instance.selectedLevel.bestTime = UHLevelManager.instance.selectedLevel.totalTime - remainingSeconds;
             }

@@ -1,6 +1,5 @@
 using GameAnalyticsSDK;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -31,4 +30,47 @@ public class InGameItem
             PlayerPrefs.SetInt("UHSWBASE_IGI_" + itemName, value == true ? 1 : 0);
         }
     }
+}
+
+/// <summary>
+/// Shows the popups of every scene; lives on the persistent root of scene 0.
+/// </summary>
+public class UHGlobalCanvasManager : MonoBehaviour {
+  public static UHGlobalCanvasManager instance;
+
+  public GameObject popupParent;
+  public UHPopupPanel[] popups;
+
+  void Awake() {
+    if (instance == null) {
+      instance = this;
+    }
+  }
+
+  public void showPopup(int index) {
+    popupParent.SetActive(true);
+    popups[index].show();
+  }
+
+  public void hidePopup(int index) {
+    popups[index].gameObject.SetActive(false);
+  }
+
+  public void hidePopupParent() {
+    popupParent.SetActive(false);
+  }
+
+  public void hideAllPopups() {
+    foreach (UHPopupPanel popup in popups) {
+      popup.gameObject.SetActive(false);
+    }
+    hidePopupParent();
+  }
+
+  public void loadScene(int sceneIndex, bool hidePopups) {
+    if (hidePopups) {
+      hideAllPopups();
+    }
+    SceneManager.LoadScene(sceneIndex);
+  }
 }

@@ -19,10 +19,10 @@ public class UHLevelLockButton : MonoBehaviour {
   private int action;
 
   /// <summary>
-  /// Static and shared by every button, so one completed video unlocks and loads only once across
-  /// all of them.
+  /// Static and shared by every button; starts true and is reset by a press, so one completed video
+  /// unlocks and loads only once across all of them, and only after such a press.
   /// </summary>
-  static bool rewarded = false;
+  static bool rewarded = true;
 
   public Image lockImage;
 
@@ -83,7 +83,8 @@ public class UHLevelLockButton : MonoBehaviour {
   }
 
   private void rewardedVideoComplete() {
-    if (!rewarded) {
+    // Only the button of the level past the unlocked one acts on the video.
+    if (!rewarded && action == 1) {
       UHLevelManager.instance.unlockNextLevel();
       UHLevelManager.instance.selectedLevelIndex = levelIndex;
       UHGlobalCanvasManager.instance.loadScene(nextSceneIndex, true);
