@@ -11,16 +11,17 @@ public class ParkedSuccessfulAnimation : MonoBehaviour
     public float degreesPerSecond = 90;
 
     float elapsed;
+    UHGameplayManager gameplayManager;
 
     void OnEnable()
     {
         elapsed = 0;
+        gameplayManager = FindObjectOfType<UHGameplayManager>();
         GetComponent<EVP.VehicleCameraController>().enabled = false;
     }
 
     void Update()
     {
-        UHGameplayManager gameplayManager = FindObjectOfType<UHGameplayManager>();
         Transform car = gameplayManager.player.transform;
         transform.RotateAround(car.position, Vector3.up, degreesPerSecond * Time.deltaTime);
         transform.LookAt(car);

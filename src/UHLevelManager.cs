@@ -16,7 +16,7 @@ public class UHLevelManager : MonoBehaviour {
 
   public Level selectedLevel {
     get {
-      return System.Array.FindAll(levels, level => level.mode == selectedMode)[selectedLevelIndex];
+      return levelsOfMode(selectedMode)[selectedLevelIndex];
     }
   }
 
@@ -35,7 +35,11 @@ public class UHLevelManager : MonoBehaviour {
   /// Raises the selected mode's unlocked level by one, never past its last level.
   /// </summary>
   public void unlockNextLevel() {
-    int lastLevel = System.Array.FindAll(levels, level => level.mode == selectedMode).Length - 1;
+    int lastLevel = levelsOfMode(selectedMode).Length - 1;
     PlayerPrefs.SetInt("UHSWBASE_UNLOCKED_LEVEL_" + selectedMode, Mathf.Min(unlockedLevelForMode(selectedMode) + 1, lastLevel));
+  }
+
+  Level[] levelsOfMode(LevelMode mode) {
+    return System.Array.FindAll(levels, level => level.mode == mode);
   }
 }
