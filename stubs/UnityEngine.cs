@@ -28,7 +28,8 @@ public class Object {
   public static void Destroy(Object obj) {
     if (obj == null) return;
     if (obj is GameObject go) Host.DestroyTree(go);
-    else if (obj is Component c) { Host.Retire(c); c.gameObject.components.Remove(c); } else obj.destroyed = true;
+    else if (obj is Component c) { Host.Retire(c); c.gameObject.components.Remove(c); }
+    else obj.destroyed = true;
   }
 
   public static void DontDestroyOnLoad(Object target) {
@@ -70,7 +71,8 @@ public class GameObject : Object {
 
   public void SetActive(bool value) {
     if (active == value) return;
-    if (value) { active = true; Host.Activated(this); } else { List<GameObject> was = Host.ActiveTree(this); active = false; Host.Deactivated(was); }
+    if (value) { active = true; Host.Activated(this); }
+    else { List<GameObject> was = Host.ActiveTree(this); active = false; Host.Deactivated(was); }
   }
 
   public bool CompareTag(string t) { return tag == t; }
@@ -122,7 +124,7 @@ public class Behaviour : Component {
     }
   }
 
-  public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
+  public bool isActiveAndEnabled { get { return _enabled && !destroyed && gameObject.activeInHierarchy; } }
 }
 
 public class Coroutine {
