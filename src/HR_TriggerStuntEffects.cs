@@ -41,10 +41,10 @@ public class HR_TriggerStuntEffects : MonoBehaviour
         LookAtPlayerCamera.gameObject.SetActive(_lookAtObject);
 
         _index++;
-        // After the last position, stop after one more interval; CancelInvoke clears every pending
-        // invoke on this component.
+        // After the last position, stop repeating and end the pass after one more interval.
         if (_index > _cameraPositions.Length - 1)
         {
+            CancelInvoke("ChangeLookAtCameraPosition");
             Invoke("CancelInvokeFunction", CameraPerPositionTime);
         }
     }

@@ -47,9 +47,11 @@ public class UHGameplayManager : MonoBehaviour {
 
     private void Awake()
     {
-        // Without the level manager the scene cannot set up, so the first scene is loaded instead.
+        // Without the level manager the scene cannot set up, so the first scene is loaded instead
+        // and Start is skipped.
         if(UHLevelManager.instance == null)
         {
+            enabled = false;
             UnityEngine.SceneManagement.SceneManager.LoadScene(0);
             return;
         }
@@ -195,13 +197,12 @@ public class UHGameplayManager : MonoBehaviour {
                 UHGlobalCanvasManager.instance.showPopup(4);
             }
 
-            // Complete and Fail events use "Level " with a trailing space, unlike the Start event.
-            GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "Level ", UHLevelManager.instance.selectedLevelIndex.ToString(), 0);
+            GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "Level", UHLevelManager.instance.selectedLevelIndex.ToString(), 0);
         }
         else
         {
             UHGlobalCanvasManager.instance.showPopup(5);
-            GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Fail, "Level ", UHLevelManager.instance.selectedLevelIndex.ToString(), 0);
+            GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Fail, "Level", UHLevelManager.instance.selectedLevelIndex.ToString(), 0);
         }
     }
 

@@ -118,11 +118,14 @@ public class UHLevelLockButton : MonoBehaviour {
     } else if (action == 1) {
       if (lockImage != null) {
         lockImage.sprite = rvSprite;
+        lockImage.gameObject.SetActive(true);
       }
       gameObject.SetActive(true);
+      GetComponent<Image>().enabled = true;
     } else if (action == 2) {
       if (lockImage != null) {
         lockImage.sprite = lockSprite;
+        lockImage.gameObject.SetActive(true);
       }
       if (hideIfLocked) {
         // Only the Image is hidden here, since deactivating the object would stop this Update.

@@ -64,7 +64,7 @@ public class LevelTests {
     gameplay.remainingSeconds = 0;
     Play.Seconds(1);
     Assert.True(PopupShown(5));
-    Assert.Contains("GameAnalytics Fail: Level 0", Play.Log.ToString());
+    Assert.Contains("GameAnalytics Fail: Level0", Play.Log.ToString());
   }
 
   [Fact]
@@ -129,7 +129,7 @@ public class LevelTests {
     gameplay.levelComplete(true);
     Assert.Equal(new[] { 250, 20, 1 }, new[] { UserStatsManger.coins, UHLevelManager.instance.selectedLevel.bestTime, UHLevelManager.instance.unlockedLevelForMode(LevelMode.Parking) });
     Assert.True(PopupShown(4));
-    Assert.Contains("GameAnalytics Complete: Level 0", Play.Log.ToString());
+    Assert.Contains("GameAnalytics Complete: Level0", Play.Log.ToString());
 
     Host.Load(1);
     gameplay = Object.FindObjectOfType<UHGameplayManager>();

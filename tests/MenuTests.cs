@@ -34,6 +34,7 @@ public class MenuTests {
         UHLevelLockButton button = Scenes.Make("Hidden" + index, null, typeof(Image), typeof(Button), typeof(UHLevelLockButton)).GetComponent<UHLevelLockButton>();
         button.levelIndex = index;
         button.hideIfLocked = true;
+        button.lockImage = Scenes.Make("Icon" + index, button.transform, typeof(Image)).GetComponent<Image>();
       }
     });
     Assert.False(GameObject.Find("Level0").GetComponent<UHLevelLockButton>().lockImage.gameObject.activeSelf);
@@ -43,6 +44,10 @@ public class MenuTests {
     Object.FindObjectOfType<UHLevelSelectionManager>().selectedLevelItem = 2;
     Host.Frame(Play.Dt);
     Assert.False(GameObject.Find("Hidden-1").GetComponent<Image>().enabled);
+    Assert.NotNull(GameObject.Find("Icon-1"));
+    Object.FindObjectOfType<UHLevelSelectionManager>().selectedLevelItem = 1;
+    Host.Frame(Play.Dt);
+    Assert.True(GameObject.Find("Hidden-1").GetComponent<Image>().enabled);
 
     Click("Level2");
     Host.Frame(Play.Dt);
