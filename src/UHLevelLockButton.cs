@@ -73,7 +73,6 @@ public class UHLevelLockButton : MonoBehaviour {
           UHGlobalCanvasManager.instance.loadScene(nextSceneIndex, true);
         } else if (action == 1) {
           rewarded = false;
-          rewarded = false;
           ConsoliAds.Instance.ShowRewardedVideo(rvSceneIndex);
         } else if (action == 2) {
           // Do Nothing.
