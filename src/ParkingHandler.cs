@@ -87,7 +87,7 @@ public class ParkingHandler : MonoBehaviour
             count++;
             
             // Slider fills 0..1 over the hold, e.g. 90 frames with delay 3 gives 0.5.
-            if (slider != null) slider.value = (count / (float)(delayInSeconds * 60));
+            if (slider != null) slider.value = count / (delayInSeconds * 60);
 
             // Once reached this runs every frame, so the listener is added again each frame until
             // parking disables this component.
@@ -107,7 +107,7 @@ public class ParkingHandler : MonoBehaviour
             if (timerText != null)
             {
                 // Shows elapsed whole seconds rounded up, e.g. 61 frames shows 2.
-                timerText.text = string.Empty + Mathf.Ceil((float)count/60);
+                timerText.text = string.Empty + Mathf.Ceil(count / 60);
             }
         }
         else

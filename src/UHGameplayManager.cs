@@ -106,7 +106,7 @@ public class UHGameplayManager : MonoBehaviour {
         
         if (timerText != null)
         {
-            timerText.text = string.Empty + min + ":" + sec;
+            timerText.text = min + ":" + sec;
         }
 
         // Icons with alpha 0 were hidden by startLevel for lives the level lacks and are left
