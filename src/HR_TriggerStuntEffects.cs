@@ -38,7 +38,7 @@ public class HR_TriggerStuntEffects : MonoBehaviour
 
         LookAtPlayerCamera.transform.position = _cameraPositions[_index].position;
 
-        LookAtPlayerCamera.gameObject.SetActive(_lookAtObject);
+        LookAtPlayerCamera.SetActive(_lookAtObject);
 
         _index++;
         // After the last position, stop repeating and end the pass after one more interval.
@@ -55,7 +55,7 @@ public class HR_TriggerStuntEffects : MonoBehaviour
         CancelInvoke();
 
         _lookAtObject = false;
-        LookAtPlayerCamera.gameObject.SetActive(_lookAtObject);
+        LookAtPlayerCamera.SetActive(_lookAtObject);
         // Ready for the next pass.
         _index = 0;
         // Restores normal time even if another system changed it meanwhile.
@@ -73,7 +73,7 @@ public class HR_TriggerStuntEffects : MonoBehaviour
             // Toggles, so a second entry while active turns the camera off but keeps cycling.
             _lookAtObject = !_lookAtObject;
 
-            LookAtPlayerCamera.gameObject.SetActive(_lookAtObject);
+            LookAtPlayerCamera.SetActive(_lookAtObject);
         }
     }
 

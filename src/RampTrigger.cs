@@ -55,7 +55,7 @@ public class RampTrigger : MonoBehaviour
         Camera.main.GetComponent<SNVehicleControl>().hideControls();
         
         // Parenting makes the car ride with the animated lift.
-        player.gameObject.transform.parent = transform;
+        player.transform.parent = transform;
         animator.SetBool("up", true);
         // Fade starts 3 seconds after the lift begins moving.
         Invoke("fadeToBlack", 3);
@@ -109,8 +109,8 @@ public class RampTrigger : MonoBehaviour
     void resetIK()
     {
         if (player == null) player = GameObject.FindWithTag("Player");
-        player.transform.position = newPosition.transform.position;
-        player.transform.rotation = newPosition.transform.rotation;
+        player.transform.position = newPosition.position;
+        player.transform.rotation = newPosition.rotation;
 
         // Unparent before making the body dynamic so it leaves the lift.
         player.transform.parent = null;
