@@ -8,7 +8,7 @@ public class LevelTests {
   static bool PopupShown(int index) { return UHGlobalCanvasManager.instance.popups[index].gameObject.activeInHierarchy; }
 
   [Fact]
-  public void J10_ControlTypeButtonSwitchesTheShownControls() {
+  public void ControlTypeButtonSwitchesTheShownControls() {
     Play.Playing();
     SNVehicleControl.controlType = ControlType.Arrows;
     GameObject go = Play.Inactive("SteeringChoice", typeof(Button), typeof(UHVehicleControlHandler));
@@ -24,7 +24,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J11_LevelStartsWithTheIntroThenPlay() {
+  public void LevelStartsWithTheIntroThenPlay() {
     UHGameplayManager gameplay = Play.Level(0, scene => {
       if (scene == 0) Object.FindObjectOfType<UHLevelManager>().levels[0].totalLives = 3;
     });
@@ -46,7 +46,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J12_TimerCountsDownAndFailsAtZero() {
+  public void TimerCountsDownAndFailsAtZero() {
     UHGameplayManager gameplay = Play.Playing();
     gameplay.remainingSeconds = 125;
     gameplay.remainingLives = 3;
@@ -68,7 +68,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J13_InputsDriveTheCurrentCar() {
+  public void InputsDriveTheCurrentCar() {
     UHGameplayManager gameplay = Play.Playing();
     Vector3 start = gameplay.player.transform.position;
     Controls.VelocityInput(1);
@@ -84,7 +84,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J14_PlayerHitCostsOneLifeThenImmunity() {
+  public void PlayerHitCostsOneLifeThenImmunity() {
     UHGameplayManager gameplay = Play.Playing();
     GameObject wall = new GameObject("Wall", typeof(GameplayDamageHandler), typeof(ObstacleDamageHandler));
     wall.SendMessage("OnCollisionEnter", new Collision(Play.Car));
@@ -98,7 +98,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J15_HoldingTheSpotParksAndCompletesTheLevel() {
+  public void HoldingTheSpotParksAndCompletesTheLevel() {
     UHGameplayManager gameplay = Play.Playing();
     GameObject spot = GameObject.Find("ParkingSpot");
     ParkingHandler parking = spot.GetComponent<ParkingHandler>();
@@ -123,7 +123,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J16_WinPaysKeepsShortestTimeAndUnlocksNext() {
+  public void WinPaysKeepsShortestTimeAndUnlocksNext() {
     UHGameplayManager gameplay = Play.Playing(0);
     gameplay.remainingSeconds = 40;
     gameplay.levelComplete(true);
@@ -147,7 +147,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J17_PauseFreezesAndUnpauseResumes() {
+  public void PauseFreezesAndUnpauseResumes() {
     UHGameplayManager gameplay = Play.Playing();
     int seconds = gameplay.remainingSeconds;
     gameplay.pause();
@@ -162,7 +162,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J18_ReviveVideoRespawnsAtTheLastCheckpoint() {
+  public void ReviveVideoRespawnsAtTheLastCheckpoint() {
     UHGameplayManager gameplay = Play.Playing(0, scene => {
       if (scene != 1) return;
       GameObject checkpoint = Scenes.Make("RampCheckpoint", null, typeof(BoxCollider), typeof(CheckpointHandler));
@@ -184,7 +184,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J19_CheckpointRecordsThePlayerOnly() {
+  public void CheckpointRecordsThePlayerOnly() {
     Play.Playing();
     GameObject checkpoint = GameObject.Find("Checkpoint");
     checkpoint.SendMessage("OnTriggerEnter", new GameObject("Ball", typeof(BoxCollider)).GetComponent<Collider>());
@@ -194,7 +194,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J20_LeavingTheTrackFailsUnlessPaused() {
+  public void LeavingTheTrackFailsUnlessPaused() {
     Play.Playing();
     GameObject track = GameObject.Find("Track");
     track.GetComponent<OnTrackHandler>().paused = true;
@@ -219,7 +219,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J21_RampLiftsTheCarOnItsLevelsOnly() {
+  public void RampLiftsTheCarOnItsLevelsOnly() {
     UHGameplayManager gameplay = Play.Playing(1, BuildRamp);
     GameObject ramp = GameObject.Find("Ramp");
     gameplay.player.transform.position = ramp.transform.position;
@@ -244,7 +244,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J22_StuntCameraRunsEachPass() {
+  public void StuntCameraRunsEachPass() {
     Play.Playing(0, scene => {
       if (scene != 1) return;
       GameObject stunt = Scenes.Make("Stunt", null);
@@ -271,7 +271,7 @@ public class LevelTests {
   }
 
   [Fact]
-  public void J23_CameraViewFixesOnTheCarsFirstGrandchild() {
+  public void CameraViewFixesOnTheCarsFirstGrandchild() {
     UHGameplayManager gameplay = Play.Playing();
     gameplay.ChangeCameraView();
     Transform anchor = gameplay.player.transform.GetChild(0).GetChild(0);

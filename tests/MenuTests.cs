@@ -9,7 +9,7 @@ public class MenuTests {
   static bool InLevel { get { return Object.FindObjectOfType<UHGameplayManager>() != null; } }
 
   [Fact]
-  public void J2_MenuAndLevelPlayTheirMusic() {
+  public void MenuAndLevelPlayTheirMusic() {
     Play.Menu();
     AudioSource music = UHAudioManager.instance.musicSource;
     Assert.True(music.clip.name == "Menu" && music.loop && music.isPlaying);
@@ -19,7 +19,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J3_CoinsTextFollowsCoins() {
+  public void CoinsTextFollowsCoins() {
     Play.Menu();
     UserStatsManger.coins = 42;
     Host.Frame(Play.Dt);
@@ -27,7 +27,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J4_LevelButtonsPlayUnlockOrStayLocked() {
+  public void LevelButtonsPlayUnlockOrStayLocked() {
     Play.Menu(scene => {
       if (scene != 0) return;
       foreach (int index in new[] { 2, -1 }) {
@@ -68,7 +68,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J5_FreeCashPaysOncePerFinishedVideo() {
+  public void FreeCashPaysOncePerFinishedVideo() {
     Play.Menu();
     Click("FreeCash");
     Host.Frame(Play.Dt);
@@ -85,7 +85,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J6_InterstitialShowsAfterRealTimeUnlessRemovedOrUninitialised() {
+  public void InterstitialShowsAfterRealTimeUnlessRemovedOrUninitialised() {
     Play.Playing().pause();
     GameObject ads = Play.Inactive("Ads", typeof(UHConsoliAdsHandler));
     ads.GetComponent<UHConsoliAdsHandler>().sceneIndex = 4;
@@ -108,7 +108,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J7_BannerShowsAfterOneSecond() {
+  public void BannerShowsAfterOneSecond() {
     Play.Menu();
     GameObject banner = Play.Inactive("Banner", typeof(UHConsoliBanner));
     banner.GetComponent<UHConsoliBanner>().sceneIndex = 2;
@@ -120,7 +120,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J8_RemoveAdsAndUnlockAllHideTheirButtons() {
+  public void RemoveAdsAndUnlockAllHideTheirButtons() {
     Play.Menu();
     UserStatsManger.adsRemoved = true;
     GameObject go = Play.Inactive("RemoveAds", typeof(HR_RemoveAds), typeof(HR_UnlockAllVehicles));
@@ -140,7 +140,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J9_PopupsShowWithSoundCloseAndLoad() {
+  public void PopupsShowWithSoundCloseAndLoad() {
     Play.Menu();
     UHGlobalCanvasManager canvas = UHGlobalCanvasManager.instance;
     canvas.showPopup(3);
@@ -163,7 +163,7 @@ public class MenuTests {
   }
 
   [Fact]
-  public void J30_LevelsItemsAndStatsAreKeptInPlayerPrefs() {
+  public void LevelsItemsAndStatsAreKeptInPlayerPrefs() {
     Play.Menu();
     UHLevelManager.instance.levels[1].bestTime = 33;
     Level sameIndex = new Level();

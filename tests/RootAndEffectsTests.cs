@@ -4,7 +4,7 @@ using Xunit;
 
 public class RootAndEffectsTests {
   [Fact]
-  public void J1_FirstRootIsKeptAcrossLoadsAndRestoresTimeScale() {
+  public void FirstRootIsKeptAcrossLoadsAndRestoresTimeScale() {
     Play.Menu();
     GameObject root = GameObject.Find("Root");
     root.name = "First";
@@ -21,7 +21,7 @@ public class RootAndEffectsTests {
   }
 
   [Fact]
-  public void J24_DoorOpensForThePlayerOnly() {
+  public void DoorOpensForThePlayerOnly() {
     Play.Level();
     GameObject door = new GameObject("Door", typeof(Animator), typeof(ParkingDoorHandler));
     door.SendMessage("OnTriggerEnter", Play.Car);
@@ -32,7 +32,7 @@ public class RootAndEffectsTests {
   }
 
   [Fact]
-  public void J25_CarAudioFollowsSfxVolumeOrMute() {
+  public void CarAudioFollowsSfxVolumeOrMute() {
     Play.Menu();
     GameObject car = Play.Inactive("Car", typeof(EVP.VehicleAudio), typeof(UHEVPVolumeManager));
     EVP.VehicleAudio audio = car.GetComponent<EVP.VehicleAudio>();
@@ -51,7 +51,7 @@ public class RootAndEffectsTests {
   }
 
   [Fact]
-  public void J26_SmokeFollowsSpeed() {
+  public void SmokeFollowsSpeed() {
     Play.Menu();
     GameObject car = Play.Inactive("Car", typeof(EVP.VehicleController), typeof(ParticleSystem), typeof(HR_ParticleEmitterController));
     car.GetComponent<HR_ParticleEmitterController>().SmokeParticle = car.GetComponent<ParticleSystem>();
@@ -63,7 +63,7 @@ public class RootAndEffectsTests {
   }
 
   [Fact]
-  public void J27_MaterialsTakeTheSelectedLevelsTextures() {
+  public void MaterialsTakeTheSelectedLevelsTextures() {
     Play.Menu();
     UHLevelManager.instance.selectedLevelIndex = 2;
     HR_TextureChangerScript changer = Play.Inactive("Textures", typeof(HR_TextureChangerScript)).GetComponent<HR_TextureChangerScript>();
@@ -79,7 +79,7 @@ public class RootAndEffectsTests {
   }
 
   [Fact]
-  public void J28_IconIsDrawnAtTheTargetClampedToTheScreen() {
+  public void IconIsDrawnAtTheTargetClampedToTheScreen() {
     Play.Menu();
     GameObject target = Play.Inactive("Target", typeof(IconHandler));
     target.GetComponent<IconHandler>().playerCamera = new GameObject("Camera", typeof(Camera)).GetComponent<Camera>();
@@ -95,7 +95,7 @@ public class RootAndEffectsTests {
   }
 
   [Fact]
-  public void J29_EffectsStopOrbitAndRotate() {
+  public void EffectsStopOrbitAndRotate() {
     Play.Menu();
     GameObject effect = Play.Inactive("Effect", typeof(ParticleSystem), typeof(CFX_Demo_Translate), typeof(CFX_AutoStopLoopedEffect), typeof(HR_Rotator));
     effect.GetComponent<CFX_AutoStopLoopedEffect>().effectDuration = 0.5f;
